@@ -1,0 +1,45 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts a level as the example does, from a clean engine, and finds what it built.</summary>
+static class Play
+{
+    public static void Level(string name, int bike = 0)
+    {
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt("Bike_Num", bike);
+        Time.timeScale = 1;
+        Input.acceleration = Vector3.zero;
+        GUI.held = GUI.pressed = false;
+        Random.InitState(1);
+        Engine.errors.Clear();
+        Levels.Start(name);
+    }
+
+    public static T Get<T>(string name) where T : Component => Engine.Find(name).GetComponent<T>();
+
+    public static T[] All<T>() where T : Component =>
+        Engine.objects.Where(o => o.live && o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+
+    public static void Click(float x, float y)
+    {
+        GUI.mouse = new Vector2(x, y);
+        GUI.pressed = true;
+        Engine.Frame();
+    }
+
+    public static void Touch(float x, float y, float seconds)
+    {
+        int frames = (int)(seconds / Engine.step);
+        for (int i = 0; i < frames; i++)
+        {
+            Input.touches.Add(new UnityEngine.Touch { position = new Vector2(x, Screen.height - y), phase = i == 0 ? TouchPhase.Began : i == frames - 1 ? TouchPhase.Ended : TouchPhase.Stationary });
+            Engine.Frame();
+        }
+    }
+
+    public static void NoErrors() => Assert.Empty(Engine.errors);
+}
