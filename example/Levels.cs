@@ -240,7 +240,8 @@ public static class Levels
         var ring = road.AddComponent<RoadInfinite>();
         ring.road_ = new GameObject[2];
         for (int n = 0; n < 2; n++)
-            Walls(ring.road_[n] = Obj("RoadPiece" + n, 0, 0, n * ring.inc_, road.transform), ring.inc_, -6.6f, 11.6f);
+            Walls(ring.road_[n] = Obj("RoadPiece" + n, 0, 0, n * ring.inc_, road.transform), ring.inc_, -7, 12);
+        Box(Obj("Barrier", -5, 0, 500, ring.road_[1].transform, "SideHurdle"), 2, 2, 1);
         var mountains = Obj("Mountains", 0, y + 50, 900).AddComponent<Mountains_Distance>();
         mountains.distance = 900;
         mountains.gameControl = control;
@@ -253,7 +254,6 @@ public static class Levels
         GameObject bike = Obj("Bike" + n, 2, RoadY, 0, tag: "Player", yaw: 180);
         bike.AddComponent<Rigidbody>().mass = 200;
         Box(bike, 0.6f, 1.5f, 2);
-        Box(bike, 4, 3, 3, true);
         bike.AddComponent<AudioSource>().loop = true;
         bike.AddComponent<Leaderboard>();
         var sound = bike.AddComponent<BikeSound>();

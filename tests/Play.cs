@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,7 +15,7 @@ static class Play
         Time.timeScale = 1;
         Input.acceleration = Vector3.zero;
         GUI.held = GUI.pressed = false;
-        Random.InitState(1);
+        UnityEngine.Random.InitState(1);
         Engine.errors.Clear();
         Levels.Start(name);
     }
@@ -31,12 +32,13 @@ static class Play
         Engine.Frame();
     }
 
-    public static void Touch(float x, float y, float seconds)
+    /// <summary>Holds one finger at screen pixel x, y (origin top-left); it lifts on the last frame only when asked.</summary>
+    public static void Touch(float x, float y, float seconds, bool lift = true)
     {
-        int frames = (int)(seconds / Engine.step);
+        int frames = (int)MathF.Round(seconds / Engine.step);
         for (int i = 0; i < frames; i++)
         {
-            Input.touches.Add(new UnityEngine.Touch { position = new Vector2(x, Screen.height - y), phase = i == 0 ? TouchPhase.Began : i == frames - 1 ? TouchPhase.Ended : TouchPhase.Stationary });
+            Input.touches.Add(new UnityEngine.Touch { position = new Vector2(x, Screen.height - y), phase = i == frames - 1 && lift ? TouchPhase.Ended : i == 0 ? TouchPhase.Began : TouchPhase.Stationary });
             Engine.Frame();
         }
     }
