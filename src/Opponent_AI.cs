@@ -263,9 +263,11 @@ public class Opponent_AI : MonoBehaviour
 
 	public virtual IEnumerator explodeSelf()
 	{
-		// dest_ also stops Update, so the wreck gets no torque or steering after this.
+		// dest_ also stops Update and the torque is cut, so the wreck gets no torque or steering after this.
 		gameObject.GetComponent<Rigidbody>().mass = 50f;
 		dest_ = true;
+		wheels_[0].motorTorque = 0f;
+		wheels_[1].motorTorque = 0f;
 		UnityEngine.Object.Instantiate(explode, gameObject.transform.position, Quaternion.identity);
 		yield return new WaitForSeconds(0.8f);
 		// The tag changes only after 0.8 seconds, once the explosion effect has had time to show.
