@@ -11,8 +11,21 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string ownName;
         internal bool destroyed;
+
+        /// <summary>A component's name is its GameObject's.</summary>
+        public string name
+        {
+            get => this is Component c ? c.gameObject.name : ownName;
+            set
+            {
+                if (this is Component c)
+                    c.gameObject.name = value;
+                else
+                    ownName = value;
+            }
+        }
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
