@@ -101,7 +101,7 @@ public static class Levels
             ai.w_l = left;
             ai.w_r = right;
             ai.m_torq = 20;
-            ai.timer_AI = 1.5f;
+            ai.timer_AI = 8;
             ai.Ai_ = true;
         }
         else
@@ -111,7 +111,7 @@ public static class Levels
             ai.w_l = left;
             ai.w_r = right;
             ai.m_torq = 30;
-            ai.timer_AI = 2;
+            ai.timer_AI = 8;
             ai.Ai_ = true;
             ai.explode = explosion;
             car.AddComponent<DestroyPoint>().distance = 50;
@@ -122,20 +122,20 @@ public static class Levels
 
     static void Menu()
     {
-        GameObject bike = Obj("MenuBike", 3.5f, 0, 0, tag: "Player");
+        GameObject bike = Obj("MenuBike", 3.5f, 0, 0, tag: "Player", yaw: 180);
         bike.AddComponent<BikeControlMain>();
         Box(bike, 0.6f, 1.5f, 2);
-        Wheel(bike, "WheelFront", 0.7f, 0.35f, 0);
-        Wheel(bike, "WheelBack", -0.7f, 0.35f, 0);
+        Wheel(bike, "WheelFront", -0.7f, 0.35f, 0);
+        Wheel(bike, "WheelBack", 0.7f, 0.35f, 0);
         Shadow(bike, -0.5f);
         var follow = Obj("Main Camera", 3.5f, 3, -8, tag: "MainCamera").AddComponent<SmoothFollow>();
         follow.target = bike.transform;
         follow.height = 3;
         follow.distance = follow.distance_set = 8;
         follow.distanceDamping = 1;
-        var spawn = Obj("Spawner", -3.5f, 0, 40, bike.transform, yaw: -90).AddComponent<MainMenuSpawn>();
+        var spawn = Obj("Spawner", 3.5f, 0, -40, bike.transform, yaw: 90).AddComponent<MainMenuSpawn>();
         spawn.cars = new[] { Car("MenuCar1", true, null), Car("MenuCar2", true, null), Car("MenuCar3", true, null) };
-        GameObject zone = Obj("DestroyZone", 0, 0, -25, bike.transform);
+        GameObject zone = Obj("DestroyZone", 0, 0, 25, bike.transform);
         Box(zone, 40, 10, 10, true);
         zone.AddComponent<DestroyMain>();
         GameObject road = Obj("Road", 0, 0, 0);
