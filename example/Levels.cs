@@ -219,7 +219,9 @@ public static class Levels
         string[] popupNames = { "showcash_anim", "showcash_anim10", "showcash_anim15" };
         for (int n = 0; n < 3; n++)
             (popups[n] = Obj(popupNames[n], 0, 0, 0)).AddComponent<CashPopUp>();
-        control.bikes_ = new[] { Bike(0, control, follow, popups, bullet), Bike(1, control, follow, popups, bullet) };
+        control.bikes_ = new GameObject[3];
+        for (int n = 0; n < 3; n++)
+            control.bikes_[n] = Bike(n, control, follow, popups, bullet);
         var follow2 = Obj("Camera2", 2, y + 3, -8).AddComponent<SmoothFollow_Cam2>();
         follow2.game_control = control;
         follow2.height = 3;
