@@ -232,7 +232,7 @@ namespace UnityEngine
         public static double time;
         public static int frameCount;
         internal static string pending;
-        internal static bool inFrame;
+        static bool building;
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Timer> invokes = new List<Timer>();
         static readonly List<Timer> routines = new List<Timer>();
@@ -261,10 +261,11 @@ namespace UnityEngine
             doomed.Clear();
             Physics.contacts.Clear();
             pending = null;
-            inFrame = false;
             loadedLevel = name;
             Debug.Log("Loading level " + name);
+            building = true;
             builder(name);
+            building = false;
         }
 
         /// <summary>Marks a built hierarchy as an asset (a prefab): it never runs, its copies do.</summary>
@@ -289,7 +290,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            inFrame = true;
             frameCount++;
             Time.deltaTime = step * Time.timeScale;
             time += Time.deltaTime;
@@ -321,7 +321,6 @@ namespace UnityEngine
             behaviours.RemoveAll(b => b.destroyed);
             Input.EndFrame();
             GUI.pressed = false;
-            inFrame = false;
             if (pending != null)
                 Load(pending);
         }
@@ -343,7 +342,7 @@ namespace UnityEngine
 
         internal static void Awaken(GameObject go)
         {
-            if (!inFrame || !go.live || !go.activeInHierarchy)
+            if (building || !go.live || !go.activeInHierarchy)
                 return;
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour b && !b.awoken && !b.destroyed)
@@ -357,7 +356,7 @@ namespace UnityEngine
             if (c is MonoBehaviour b)
             {
                 behaviours.Add(b);
-                if (inFrame && Active(b))
+                if (!building && Active(b))
                     Awake(b);
             }
         }
