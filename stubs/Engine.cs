@@ -130,7 +130,7 @@ namespace UnityEngine
         public readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
+        internal Quaternion localRotation { get => localRot; set => localRot = value; }
 
         public Vector3 position
         {

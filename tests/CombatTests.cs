@@ -4,24 +4,11 @@ using Xunit;
 
 public class CombatTests
 {
-    static BikeControl Ride()
-    {
-        Play.Level("gameplay");
-        Engine.Run(3);
-        return Play.Get<BikeControl>("Bike0");
-    }
-
-    static GameObject Put(GameObject prefab, float dx, float dz)
-    {
-        Vector3 p = Engine.Find("Bike0").transform.position;
-        return (GameObject)Object.Instantiate(prefab, new Vector3(p.x + dx, p.y, p.z + dz), Quaternion.identity);
-    }
-
     [Fact]
     public void ThreeAimedShotsExplodeACar()
     {
-        BikeControl bike = Ride();
-        GameObject car = Put(Play.Get<EnemySpawn>("EnemySpawn").cars[0], 4, 30);
+        BikeControl bike = Play.Ride();
+        GameObject car = Play.Put(Play.Spawner.cars[0], 4, 30);
         var ai = car.GetComponent<Opponent_AI>();
         GameObject rider = bike.biker_.gameObject;
         bike.biker_.ammo_count = 12;
@@ -42,7 +29,7 @@ public class CombatTests
         Assert.Equal(0, ai.wheels_[0].motorTorque);
         Engine.Run(0.8f);
         Assert.Equal("CarDestroy", car.tag);
-        var rival = Put(Play.Get<EnemySpawn>("EnemySpawn").enemyBikes[0], -4, 20).GetComponent<EnemyBikerAI>();
+        var rival = Play.Put(Play.Spawner.enemyBikes[0], -4, 20).GetComponent<EnemyBikerAI>();
         Engine.Frame();
         rider.SendMessage("FireGun");
         Engine.Run(0.3f);
@@ -54,8 +41,8 @@ public class CombatTests
     [Fact]
     public void APunchOnTheArmedSideHitsARival()
     {
-        BikeControl bike = Ride();
-        GameObject rival = Put(Play.Get<EnemySpawn>("EnemySpawn").enemyBikes[0], 1, 0);
+        BikeControl bike = Play.Ride();
+        GameObject rival = Play.Put(Play.Spawner.enemyBikes[0], 1, 0);
         GUI.mouse = new Vector2(1060, 660);
         GUI.held = true;
         Engine.Frame();
@@ -77,11 +64,11 @@ public class CombatTests
     [Fact]
     public void TheRiderAimsAtTheNearestEnemyNotMoreThanTwoBehind()
     {
-        BikeControl bike = Ride();
-        GameObject[] cars = Play.Get<EnemySpawn>("EnemySpawn").cars;
-        Put(cars[0], 6, -2.5f);
-        GameObject near = Put(cars[1], 6, -1.5f);
-        Put(cars[2], 6, 10);
+        BikeControl bike = Play.Ride();
+        GameObject[] cars = Play.Spawner.cars;
+        Play.Put(cars[0], 6, -2.5f);
+        GameObject near = Play.Put(cars[1], 6, -1.5f);
+        Play.Put(cars[2], 6, 10);
         Assert.Same(near, bike.biker_.GetTarget());
         Object.Destroy(near);
         Engine.Frame();
@@ -97,7 +84,7 @@ public class CombatTests
     [Fact]
     public void WithoutAmmoTheGunDoesNothingAndTheShootButtonHides()
     {
-        BikeControl bike = Ride();
+        BikeControl bike = Play.Ride();
         GameObject rider = bike.biker_.gameObject;
         rider.SendMessage("FireGun");
         Engine.Frame();

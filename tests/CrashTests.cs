@@ -3,25 +3,12 @@ using Xunit;
 
 public class CrashTests
 {
-    static BikeControl Ride()
-    {
-        Play.Level("gameplay");
-        Engine.Run(3);
-        return Play.Get<BikeControl>("Bike0");
-    }
-
-    static GameObject Put(GameObject prefab, float dx, float dz)
-    {
-        Vector3 p = Engine.Find("Bike0").transform.position;
-        return (GameObject)Object.Instantiate(prefab, new Vector3(p.x + dx, p.y, p.z + dz), Quaternion.identity);
-    }
-
     [Fact]
     public void ACrashIntoACarRagdollsTheRiderAndEndsTheRunAfterFourSeconds()
     {
-        BikeControl bike = Ride();
+        BikeControl bike = Play.Ride();
         int ads = AdsManager.SharedObject().interstitials;
-        Put(Play.Get<EnemySpawn>("EnemySpawn").cars[0], 0, 3);
+        Play.Put(Play.Spawner.cars[0], 0, 3);
         Engine.Frame();
         Engine.Frame();
         Assert.True(bike.game_over);
@@ -48,9 +35,9 @@ public class CrashTests
     [Fact]
     public void ARunCrashesOnceAndASideHurdleCrashesItToo()
     {
-        BikeControl bike = Ride();
+        BikeControl bike = Play.Ride();
         int ads = AdsManager.SharedObject().interstitials;
-        Put(Engine.Find("Barrier"), 0, 2).tag = "SideHurdle";
+        Play.Put(Engine.Find("Barrier"), 0, 2).tag = "SideHurdle";
         Engine.Frame();
         Assert.True(bike.game_over);
         bike.GetHit();
@@ -62,8 +49,8 @@ public class CrashTests
     [Fact]
     public void AHurdleEndsTheRunAtOnceWithoutARagdoll()
     {
-        BikeControl bike = Ride();
-        Put(Engine.Find("Hurdle"), 0, 1.5f);
+        BikeControl bike = Play.Ride();
+        Play.Put(Engine.Find("Hurdle"), 0, 1.5f);
         Engine.Frame();
         Assert.True(bike.game_control.gameOver);
         Assert.True(bike.anim.GetBool("crash"));
@@ -74,8 +61,8 @@ public class CrashTests
     [Fact]
     public void ARivalsArmedKickHitsThePlayerOnce()
     {
-        BikeControl bike = Ride();
-        GameObject rival = Put(Play.Get<EnemySpawn>("EnemySpawn").enemyBikes[0], 1, 0.7f);
+        BikeControl bike = Play.Ride();
+        GameObject rival = Play.Put(Play.Spawner.enemyBikes[0], 1, 0.7f);
         Engine.Frame();
         Assert.False(bike.game_over);
         rival.GetComponent<EnemyBikerAI>().anim.Play("Kick1");

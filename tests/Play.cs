@@ -20,6 +20,23 @@ static class Play
         Levels.Start(name);
     }
 
+    /// <summary>The gameplay level after some seconds of riding bike 0.</summary>
+    public static BikeControl Ride(float seconds = 3)
+    {
+        Level("gameplay");
+        Engine.Run(seconds);
+        return Get<BikeControl>("Bike0");
+    }
+
+    /// <summary>A copy of a prefab beside bike 0, dx across and dz ahead.</summary>
+    public static GameObject Put(GameObject prefab, float dx, float dz)
+    {
+        Vector3 p = Engine.Find("Bike0").transform.position;
+        return (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(p.x + dx, p.y, p.z + dz), Quaternion.identity);
+    }
+
+    public static EnemySpawn Spawner => Get<EnemySpawn>("EnemySpawn");
+
     public static T Get<T>(string name) where T : Component => Engine.Find(name).GetComponent<T>();
 
     public static T[] All<T>() where T : Component =>

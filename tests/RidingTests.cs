@@ -3,24 +3,10 @@ using Xunit;
 
 public class RidingTests
 {
-    static BikeControl Ride(float seconds)
-    {
-        Play.Level("gameplay");
-        Engine.Run(seconds);
-        return Play.Get<BikeControl>("Bike0");
-    }
-
-    static GameObject Spawn(int prefab, float dx, float dz)
-    {
-        var spawn = Play.Get<EnemySpawn>("EnemySpawn");
-        Vector3 p = Engine.Find("Bike0").transform.position;
-        return (GameObject)Object.Instantiate(prefab < 3 ? spawn.cars[prefab] : spawn.bost_nos[prefab - 3], new Vector3(p.x + dx, p.y, p.z + dz), Quaternion.identity);
-    }
-
     [Fact]
     public void TheBikeHoldsItsSpeedAndTheMeterSavesTheBest()
     {
-        BikeControl bike = Ride(4);
+        BikeControl bike = Play.Ride(4);
         Assert.InRange(bike.rigidbody.velocity.magnitude * 3.6f, 138, 142);
         Assert.Contains(GUI.drawn, d => d == "label meter \"139 km/h \\n  1 km\"" || d == "label meter \"140 km/h \\n  1 km\"");
         Assert.Equal(bike.transform.position.z / 200, PlayerPrefs.GetFloat("HighScore", 0), 2);
@@ -31,7 +17,7 @@ public class RidingTests
     [Fact]
     public void TiltSteersAndLeansWithinTheRoad()
     {
-        BikeControl bike = Ride(3);
+        BikeControl bike = Play.Ride();
         Input.acceleration = new Vector3(0.1f, 0, 0);
         Engine.Run(1);
         // 0.1 x 2 x 140 / 140 x 0.5 x 1.5 = 0.15: a.x 15, 3 units a second, leaning by 40 x 0.15.
@@ -51,7 +37,7 @@ public class RidingTests
     [Fact]
     public void BoostNeedsTheZoneAndFuelAndLightsTheFlamesInTheNitroState()
     {
-        BikeControl bike = Ride(3);
+        BikeControl bike = Play.Ride();
         Play.Get<Animator>("Bike0").Play("Nitro");
         Play.Touch(70, 714, 1, false);
         Assert.Equal(40, bike.boost_amoutn, 0);
@@ -72,7 +58,7 @@ public class RidingTests
     [Fact]
     public void StuntsCycleAndPayTenOnceInTheActionState()
     {
-        BikeControl bike = Ride(3);
+        BikeControl bike = Play.Ride();
         Play.Touch(70, 568, 0.2f, false);
         Assert.Equal(1, bike.anim.GetInteger("special"));
         bike.anim.Play("Action");
@@ -86,13 +72,13 @@ public class RidingTests
     [Fact]
     public void PickupsFillAmmoAndAddBoostUpToAHundred()
     {
-        BikeControl bike = Ride(3);
-        Spawn(4, 0, 2);
-        Spawn(3, 0, 2);
+        BikeControl bike = Play.Ride();
+        Play.Put(Play.Spawner.bost_nos[1], 0, 2);
+        Play.Put(Play.Spawner.bost_nos[0], 0, 2);
         Engine.Frame();
         Assert.Equal(12, bike.biker_.ammo_count);
         Assert.Equal(85, bike.boost_amoutn);
-        Spawn(3, 0, 2);
+        Play.Put(Play.Spawner.bost_nos[0], 0, 2);
         Engine.Frame();
         Assert.Equal(100, bike.boost_amoutn);
         Assert.True(Play.Get<AudioSource>("Sounds") != null && bike.ammo_collect.isPlaying);
@@ -101,7 +87,7 @@ public class RidingTests
     [Fact]
     public void CashPaysOnlyItsThreeAmountsAndPassingACarPaysFifteenOrAHundredInAStunt()
     {
-        BikeControl bike = Ride(3);
+        BikeControl bike = Play.Ride();
         bike.gameObject.SendMessage("CashHandle", 50);
         Assert.Equal(0, PlayerPrefs.GetInt("Cash", 0));
         bike.gameObject.SendMessage("CashHandle", 100);
@@ -110,16 +96,16 @@ public class RidingTests
         Assert.Equal(125, PlayerPrefs.GetInt("Cash", 0));
         Assert.Equal(1, PlayerPrefs.GetInt("Help", 0));
         Assert.All(new[] { "showcash_anim", "showcash_anim10", "showcash_anim15" }, n => Assert.Equal(1, Play.Get<CashPopUp>(n).played));
-        Spawn(0, 2.5f, 3);
+        Play.Put(Play.Spawner.cars[0], 2.5f, 3);
         Engine.Run(1);
         Assert.Equal(125, PlayerPrefs.GetInt("Cash", 0));
         Engine.Run(1.1f);
-        Spawn(1, 2.5f, 3);
+        Play.Put(Play.Spawner.cars[1], 2.5f, 3);
         Engine.Frame();
         Assert.Equal(140, PlayerPrefs.GetInt("Cash", 0));
         bike.anim.Play("Wheelie", "Stunt");
         Engine.Run(2.1f);
-        Spawn(2, 2.5f, 3);
+        Play.Put(Play.Spawner.cars[2], 2.5f, 3);
         Engine.Frame();
         Assert.Equal(240, PlayerPrefs.GetInt("Cash", 0));
         Assert.False(bike.game_over);

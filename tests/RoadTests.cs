@@ -10,7 +10,7 @@ public class RoadTests
         Play.Level("gameplay");
         Engine.Run(1);
         Transform bike = Engine.Find("Bike0").transform, piece0 = Engine.Find("RoadPiece0").transform, piece1 = Engine.Find("RoadPiece1").transform;
-        var car = (GameObject)Object.Instantiate(Play.Get<EnemySpawn>("EnemySpawn").cars[0], new Vector3(8, Levels.RoadY, bike.position.z - 45), Quaternion.identity);
+        var car = (GameObject)Object.Instantiate(Play.Spawner.cars[0], new Vector3(8, Levels.RoadY, bike.position.z - 45), Quaternion.identity);
         Engine.Run(0.2f);
         Assert.True(car);
         Engine.Run(0.2f);
@@ -46,7 +46,7 @@ public class RoadTests
     {
         Play.Level("gameplay");
         Engine.Frame();
-        var spawn = Play.Get<EnemySpawn>("EnemySpawn");
+        var spawn = Play.Spawner;
         var explosion = (GameObject)Object.Instantiate(spawn.cars[0].GetComponent<Opponent_AI>().explode, Vector3.zero, Quaternion.identity);
         GameObject smoke = Engine.objects.Single(o => o.live && o.name == "Smoke");
         Engine.Run(1.04f);
@@ -68,7 +68,7 @@ public class RoadTests
         Engine.Frame();
         Assert.Equal((before + bike.wheel_front.rpm / 60 * -360 * Engine.step + 720) % 360, mesh.localEulerAngles.z, 0);
         Assert.True(rpm < -1000);
-        var pickup = (GameObject)Object.Instantiate(Play.Get<EnemySpawn>("EnemySpawn").bost_nos[1], new Vector3(-5, Levels.RoadY, bike.transform.position.z + 100), Quaternion.identity);
+        var pickup = (GameObject)Object.Instantiate(Play.Spawner.bost_nos[1], new Vector3(-5, Levels.RoadY, bike.transform.position.z + 100), Quaternion.identity);
         Engine.Run(1);
         Assert.Equal(150, pickup.transform.eulerAngles.y, 0);
         bike.biker_.transform.localPosition = new Vector3(0.5f, 0.2f, 0);

@@ -8,8 +8,7 @@ public class SpawnTests
 
     static EnemyBikerAI Rival(float dx, float dz)
     {
-        Vector3 p = Engine.Find("Bike0").transform.position;
-        var rival = (GameObject)Object.Instantiate(Play.Get<EnemySpawn>("EnemySpawn").enemyBikes[0], new Vector3(p.x + dx, p.y, p.z + dz), Quaternion.identity);
+        GameObject rival = Play.Put(Play.Spawner.enemyBikes[0], dx, dz);
         rival.name = "R" + dz;
         rival.GetComponent<Rigidbody>().velocity = Engine.Find("Bike0").GetComponent<Rigidbody>().velocity;
         return rival.GetComponent<EnemyBikerAI>();
@@ -19,7 +18,7 @@ public class SpawnTests
     public void TheSpawnerFollowsTheBikeAndSpawnsCarsRivalsAndPickupsUntilGameOver()
     {
         Play.Level("gameplay");
-        var spawn = Play.Get<EnemySpawn>("EnemySpawn");
+        var spawn = Play.Spawner;
         spawn.ab_timer = 3;
         Engine.Run(4.02f);
         Assert.Equal(new[] { "Car2(Clone)0" }, Names("Car"));
