@@ -181,6 +181,11 @@ public class BikeControl : MonoBehaviour
             cheer.Play();
             StartCoroutine(BikeEngine());
         }
+        // Until the first 100-cash hit the help overlay blinks once a second, starting after 8 s.
+        if (PlayerPrefs.GetInt("Help", 0) == 0)
+        {
+            InvokeRepeating("showhelp", (float)8, (float)1);
+        }
     }
 
     public virtual IEnumerator helpPause()

@@ -94,4 +94,31 @@ public class RideControlTests
         Play.Click(446, 543);
         Assert.Equal("menu", Engine.loadedLevel);
     }
+
+    [Fact]
+    public void TheHelpBlinksFromEightSecondsUntilTheFirstHundredCashHit()
+    {
+        BikeControl bike = Play.Ride(7.9f);
+        Assert.DoesNotContain("texture help", GUI.drawn);
+        Engine.Run(0.2f);
+        Assert.Contains("texture help", GUI.drawn);
+        Assert.Contains("texture help_1", GUI.drawn);
+        Engine.Run(1);
+        Assert.DoesNotContain("texture help", GUI.drawn);
+        Play.Put(Play.Spawner.enemyBikes[0], 1, 0);
+        Engine.Frame();
+        bike.gameObject.SendMessage("HitEnemyRight");
+        Engine.Frame();
+        Assert.Equal(1, PlayerPrefs.GetInt("Help", 0));
+        NeverDrawsHelp();
+        // A later ride starts with Help 1.
+        Engine.Load("gameplay_Harley 2");
+        NeverDrawsHelp();
+    }
+
+    static void NeverDrawsHelp()
+    {
+        for (double t = Engine.time + 10; Engine.time < t; Engine.Frame())
+            Assert.DoesNotContain("texture help", GUI.drawn);
+    }
 }
