@@ -124,7 +124,7 @@ public static class Levels
     {
         GameObject bike = Obj("MenuBike", 3.5f, 0, 0, tag: "Player", yaw: 180);
         bike.AddComponent<BikeControlMain>();
-        Box(bike, 0.6f, 1.5f, 2);
+        Box(bike, 0.6f, 3, 2);
         Wheel(bike, "WheelFront", -0.7f, 0.35f, 0);
         Wheel(bike, "WheelBack", 0.7f, 0.35f, 0);
         Shadow(bike, -0.5f);
@@ -148,7 +148,9 @@ public static class Levels
     static void Garage()
     {
         GameObject music = Obj("Music", 0, 0, 0);
-        music.AddComponent<AudioSource>().loop = true;
+        var musicSource = music.AddComponent<AudioSource>();
+        musicSource.loop = true;
+        musicSource.clip = Clip("music");
         GameObject select = Obj("BikeSelect", 0, 0, 0);
         select.AddComponent<AudioSource>();
         var bs = select.AddComponent<BikeSelect>();
@@ -255,7 +257,7 @@ public static class Levels
     {
         GameObject bike = Obj("Bike" + n, 2, RoadY, 0, tag: "Player", yaw: 180);
         bike.AddComponent<Rigidbody>().mass = 200;
-        Box(bike, 0.6f, 1.5f, 2);
+        Box(bike, 0.6f, 3, 2);
         bike.AddComponent<AudioSource>().loop = true;
         bike.AddComponent<Leaderboard>();
         var sound = bike.AddComponent<BikeSound>();

@@ -9,6 +9,8 @@ public class GarageTests
         Play.Level("garage");
         Engine.Run(1.1f);
         Assert.Equal("select bike", Play.Get<AudioSource>("BikeSelect").clip.name);
+        Assert.Equal("music", Play.Get<AudioSource>("Music").clip.name);
+        Assert.True(Play.Get<AudioSource>("Music").isPlaying);
         Assert.DoesNotContain(GUI.drawn, d => d.StartsWith("button left"));
         Play.Click(1183, 400);
         Assert.Equal(1, PlayerPrefs.GetInt("Bike_Num", 0));

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -113,5 +114,15 @@ public class SpawnTests
         Assert.False(car.audio.isPlaying);
         var rival = Play.All<EnemyBikerAI>().First();
         Assert.Equal(3000, rival.wheel_back.brakeTorque);
+    }
+
+    [Fact]
+    public void ACarBesideTheBikeSeesItAndKeepsOffItsSide()
+    {
+        BikeControl bike = Play.Ride(8);
+        var car = Play.Put(Play.Spawner.cars[0], 3.5f, 0).GetComponent<Opponent_AI>();
+        Engine.Frame();
+        float desX = (float)typeof(Opponent_AI).GetField("des_x", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(car);
+        Assert.True(desX > bike.transform.position.x + 1);
     }
 }
