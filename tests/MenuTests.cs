@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -26,8 +25,6 @@ public class MenuTests
         Play.NoErrors();
     }
 
-    static float DesX(Opponent_AI_Main car) => (float)typeof(Opponent_AI_Main).GetField("des_x", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(car);
-
     /// <summary>A menu car at x, alone between walls at left and right, after its first lane decision.</summary>
     static Opponent_AI_Main Car(float x, float left, float right)
     {
@@ -46,11 +43,11 @@ public class MenuTests
     [Fact]
     public void ASideCountsFreeOnlyWhenSomethingIsHitBeyondFourAndAHalf()
     {
-        Assert.Equal(0, DesX(Car(2, -8, 8)));
-        Assert.Equal(2, DesX(Car(2, -200, 200)));
-        Assert.Equal(0.5f, DesX(Car(0.5f, -3, 3)));
+        Assert.Equal(0, Play.DesX(Car(2, -8, 8)));
+        Assert.Equal(2, Play.DesX(Car(2, -200, 200)));
+        Assert.Equal(0.5f, Play.DesX(Car(0.5f, -3, 3)));
         Opponent_AI_Main car = Car(0, -8, 3);
-        Assert.Equal(-3.5f, DesX(car));
+        Assert.Equal(-3.5f, Play.DesX(car));
         Engine.Run(2);
         Assert.True(car.transform.position.x < -2);
         Assert.InRange(car.transform.eulerAngles.y, 260, 263);

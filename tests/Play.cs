@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -59,6 +60,9 @@ static class Play
             Engine.Frame();
         }
     }
+
+    /// <summary>The lane a car (Opponent_AI or Opponent_AI_Main) steers to, which it keeps private.</summary>
+    public static float DesX(Component car) => (float)car.GetType().GetField("des_x", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(car);
 
     public static void NoErrors() => Assert.Empty(Engine.errors);
 }

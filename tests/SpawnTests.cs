@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -122,7 +121,6 @@ public class SpawnTests
         BikeControl bike = Play.Ride(8);
         var car = Play.Put(Play.Spawner.cars[0], 3.5f, 0).GetComponent<Opponent_AI>();
         Engine.Frame();
-        float desX = (float)typeof(Opponent_AI).GetField("des_x", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(car);
-        Assert.True(desX > bike.transform.position.x + 1);
+        Assert.True(Play.DesX(car) > bike.transform.position.x + 1);
     }
 }
