@@ -195,7 +195,7 @@ public class EnemyBikerAI : MonoBehaviour
 								// then once just ahead it closes to 1 and starts the right kick
 								// (Hit 1).
 								if (gameObject.transform.position.x > player_.transform.position.x + 1.3f) {
-										gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (player_.transform.position.x + 1.3f, gameObject.transform.position.y, player_.transform.position.z), 3 * Time.deltaTime);
+										gameObject.transform.position = Vector3.MoveTowards (gameObject.transform.position, new Vector3 (player_.transform.position.x + 1.3f, gameObject.transform.position.y, player_.transform.position.z + 1), 3 * Time.deltaTime);
 								} else if (gameObject.transform.position.x <= player_.transform.position.x + 1.3f) {
 										if (gameObject.transform.position.x > player_.transform.position.x) {
 												if (gameObject.transform.position.z > player_.transform.position.z) {
@@ -221,10 +221,12 @@ public class EnemyBikerAI : MonoBehaviour
 										}
 								}
 						} else {
-								// Leaving attack range frees the slot and stops the kick; the
-								// obstacle timer counts down only here.
+								// Leaving attack range frees the slot if this bike holds it and stops
+								// the kick; the obstacle timer counts down only here.
 								Ai_ = true;
-								game_control.en_ = "null";
+								if (game_control.en_.Equals (gameObject.name)) {
+										game_control.en_ = "null";
+								}
 								anim.SetInteger ("Hit", 0);
 								if (ai_timer > 0) {
 										ai_timer -= Time.deltaTime;

@@ -88,8 +88,9 @@ public class SpawnTests
     {
         Play.Level("gameplay");
         Engine.Run(3);
-        EnemyBikerAI first = Rival(-1.2f, 1), second = Rival(4, 1.5f);
+        EnemyBikerAI first = Rival(-1.2f, 1), far = Rival(-6, 30), second = Rival(4, 1.5f);
         Engine.Run(0.5f);
+        Assert.Equal(first.name, first.game_control.en_);
         Assert.Equal(2, first.anim.GetInteger("Hit"));
         Assert.Equal(0, second.anim.GetInteger("Hit"));
         first.transform.position = second.transform.position;
