@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Drives the bike: tilt steering, boost and stunt touch zones, OnGUI action buttons, pickups, cash
@@ -169,11 +168,9 @@ public class BikeControl : MonoBehaviour
         // The bike starts at cruise speed; boost raises the target to max_speed only while the
         // boost zone is held.
         this.speed_ = this.norm_speed;
-        float num = (float)1.2;
-        Vector3 velocity = ((Component)this).rigidbody.velocity;
-        float num2 = num;
-        velocity.z = num2;
-        ((Component)this).rigidbody.velocity = velocity;
+        Vector3 velocity = rigidbody.velocity;
+        velocity.z = 1.2f;
+        rigidbody.velocity = velocity;
         // A stored Sound value of 0 means sound is on; every audio call in this class checks it
         // the same way.
         if (PlayerPrefs.GetInt("Sound", 0) == 0)
@@ -184,7 +181,7 @@ public class BikeControl : MonoBehaviour
         // Until the first 100-cash hit the help overlay blinks once a second, starting after 8 s.
         if (PlayerPrefs.GetInt("Help", 0) == 0)
         {
-            InvokeRepeating("showhelp", (float)8, (float)1);
+            InvokeRepeating("showhelp", 8, 1);
         }
     }
 
@@ -192,12 +189,12 @@ public class BikeControl : MonoBehaviour
     {
         // After 8 seconds the help overlay is shown and the game is frozen by setting timeScale to
         // 0.
-        yield return new WaitForSeconds((float)8);
+        yield return new WaitForSeconds(8);
         help_bool = true;
-        ((Component)this).audio.Pause();
+        audio.Pause();
         // WaitForSeconds uses scaled time, so any coroutine started by this object stalls until
         // timeScale is raised again.
-        Time.timeScale = (float)0;
+        Time.timeScale = 0;
     }
 
     public virtual void showhelp()
@@ -215,12 +212,12 @@ public class BikeControl : MonoBehaviour
     public virtual IEnumerator BikeEngine()
     {
         // The start clip plays about 1.3 s in and the looping drive clip about 3 s after that.
-        yield return new WaitForSeconds((float)1.3);
-        ((Component)this).audio.clip = eng_start;
-        ((Component)this).audio.Play();
-        yield return new WaitForSeconds((float)3);
-        ((Component)this).audio.clip = eng_drive;
-        ((Component)this).audio.Play();
+        yield return new WaitForSeconds(1.3f);
+        audio.clip = eng_start;
+        audio.Play();
+        yield return new WaitForSeconds(3);
+        audio.clip = eng_drive;
+        audio.Play();
     }
 
     public virtual void Update()
@@ -237,21 +234,21 @@ public class BikeControl : MonoBehaviour
         // torque values.
         if (game_control.pause_)
         {
-            if (((Component)this).audio.isPlaying)
+            if (audio.isPlaying)
             {
-                ((Component)this).audio.Pause();
+                audio.Pause();
             }
             return;
         }
-        StuntButoon();
-        FireButoon();
-        if (!((Component)this).audio.isPlaying && !game_over && !help_bool)
+        StuntButton();
+        FireButton();
+        if (!audio.isPlaying && !game_over && !help_bool)
         {
-            ((Component)this).audio.Play();
+            audio.Play();
         }
         // Rigidbody speed in m/s times 3.6 gives km/h, the same unit as norm_speed and max_speed.
-        float num = (float)((Component)this).rigidbody.velocity.magnitude * 3.6f;
-        speed_cur = num;
+        float speed = rigidbody.velocity.magnitude * 3.6f;
+        speed_cur = speed;
         Vector3 acceleration = Input.acceleration;
         Vector3 vector = acceleration * 2;
         // Scaling by 2 and then capping the length at 1 makes a half-tilt give full steering
@@ -262,41 +259,37 @@ public class BikeControl : MonoBehaviour
         }
         // Steering grows with speed: at 70 km/h, 70/140*1.5 = 0.75 times the tilt; from 120 km/h
         // upward the extra 0.5 factor halves that gain.
-        if (num < 120)
+        if (speed < 120)
         {
-            vector.x = (float)vector.x * (float)num / (float)this.norm_speed * (float)1.5;
+            vector.x = vector.x * speed / this.norm_speed * 1.5f;
         }
         else
         {
-            vector.x = (float)vector.x * (float)0.5 * ((float)num / (float)this.norm_speed) * (float)1.5;
+            vector.x = vector.x * 0.5f * (speed / this.norm_speed) * 1.5f;
         }
         // a.x is the steering value in hundredths; it moves the bike sideways below, at a.x/5
         // units per second.
-        a.x = Mathf.Round((float)vector.x * 100);
-        float num3;
-        Vector3 eulerAngles;
+        a.x = Mathf.Round(vector.x * 100);
         if (!anim.GetBool("crash"))
         {
             // Boost needs the button held, the start animation done, and fuel left; fuel drains at
             // 10 per second, so a full 100 lasts 10 s.
-            if (Fire_Btn && start_ && !((float)boost_amoutn <= 0))
+            if (Fire_Btn && start_ && !(boost_amoutn <= 0))
             {
-                boost_amoutn -= Time.deltaTime * (float)10;
+                boost_amoutn -= Time.deltaTime * 10;
                 anim.SetInteger("special", 25);
                 anim_biker.SetInteger("special", 25);
                 speed_ = this.max_speed;
                 if (!help_bool)
                 {
-                    float num2 = (float)this.tilt_max * (float)vector.x;
-                    Vector3 eulerAngles2 = ((Component)this).gameObject.transform.eulerAngles;
-                    num3 = num2;
-                    eulerAngles2.z = num3;
-                    ((Component)this).gameObject.transform.eulerAngles = eulerAngles2;
+                    Vector3 eulerAngles2 = gameObject.transform.eulerAngles;
+                    eulerAngles2.z = this.tilt_max * vector.x;
+                    gameObject.transform.eulerAngles = eulerAngles2;
                 }
-                wheel_back.brakeTorque = (float)0;
+                wheel_back.brakeTorque = 0;
                 // Boost adds extra torque on top of the normal drive set just below; negative
                 // torque drives forward because the bike faces y 180.
-                wheel_front.motorTorque = (float)-400.5 * (float)this.m_torq;
+                wheel_front.motorTorque = -400.5f * this.m_torq;
                 if (!nos_[0].active)
                 {
                     // Flames, pitch and camera pull-back start only once the animator is in the
@@ -307,20 +300,20 @@ public class BikeControl : MonoBehaviour
                         nos_[1].active = true;
                         // Checking pitch first keeps the nitro sound from restarting every frame
                         // while boost is held.
-                        if ((float)((Component)this).audio.pitch != (float)1.6 && PlayerPrefs.GetInt("Sound", 0) == 0)
+                        if (audio.pitch != 1.6f && PlayerPrefs.GetInt("Sound", 0) == 0)
                         {
                             nitros_.Play();
                         }
-                        ((Component)this).audio.pitch = (float)1.6;
-                        maincam.distance_set = (float)4.7;
+                        audio.pitch = 1.6f;
+                        maincam.distance_set = 4.7f;
                     }
                 }
             }
             else
             {
-                if ((float)((Component)this).audio.pitch != (float)1)
+                if (audio.pitch != 1)
                 {
-                    ((Component)this).audio.pitch = (float)1;
+                    audio.pitch = 1;
                     if (PlayerPrefs.GetInt("Sound", 0) == 0)
                     {
                         nitros_.Stop();
@@ -329,17 +322,17 @@ public class BikeControl : MonoBehaviour
             }
             // Drive torque only below the target speed; at or above it both wheels brake with 300,
             // which holds speed near speed_.
-            if ((float)num < (float)speed_ && start_)
+            if (speed < speed_ && start_)
             {
-                wheel_back.brakeTorque = (float)0;
-                wheel_front.brakeTorque = (float)0;
-                wheel_front.motorTorque = (float)-1 * (float)m_torq;
+                wheel_back.brakeTorque = 0;
+                wheel_front.brakeTorque = 0;
+                wheel_front.motorTorque = -1 * m_torq;
             }
             else
             {
-                wheel_back.brakeTorque = (float)300;
-                wheel_front.brakeTorque = (float)300;
-                wheel_front.motorTorque = (float)0;
+                wheel_back.brakeTorque = 300;
+                wheel_front.brakeTorque = 300;
+                wheel_front.motorTorque = 0;
             }
             if (anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.drivestart"))
             {
@@ -379,20 +372,18 @@ public class BikeControl : MonoBehaviour
                 }
                 if (!help_bool)
                 {
-                    float num4 = (float)this.tilt_max * (float)vector.x;
-                    Vector3 eulerAngles3 = ((Component)this).gameObject.transform.eulerAngles;
-                    num3 = num4;
-                    eulerAngles3.z = num3;
-                    ((Component)this).gameObject.transform.eulerAngles = eulerAngles3;
+                    Vector3 eulerAngles3 = gameObject.transform.eulerAngles;
+                    eulerAngles3.z = this.tilt_max * vector.x;
+                    gameObject.transform.eulerAngles = eulerAngles3;
                 }
             }
             else
             {
                 // Reset only when not actively boosting; an animation is left alone while it is
                 // still mid-Blend Tree or mid-shot.
-                if (!Fire_Btn || !((float)boost_amoutn > 0))
+                if (!Fire_Btn || !(boost_amoutn > 0))
                 {
-                    maincam.distance_set = (float)4;
+                    maincam.distance_set = 4;
                     if (anim.GetInteger("special") != 0)
                     {
                         if (!anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Blend Tree"))
@@ -413,20 +404,17 @@ public class BikeControl : MonoBehaviour
                             }
                         }
                     }
-                    wheel_back.motorTorque = (float)0;
+                    wheel_back.motorTorque = 0;
                     speed_ = this.norm_speed;
                     if (!help_bool)
                     {
                         // Normal riding leans 10 degrees more than boost or stunt riding for the
                         // same tilt.
-                        float num5 = ((float)this.tilt_max + (float)10) * (float)vector.x;
-                        Vector3 eulerAngles4 = ((Component)this).gameObject.transform.eulerAngles;
-                        num3 = num5;
-                        eulerAngles4.z = num3;
-                        ((Component)this).gameObject.transform.eulerAngles = eulerAngles4;
+                        Vector3 eulerAngles4 = gameObject.transform.eulerAngles;
+                        eulerAngles4.z = (this.tilt_max + 10) * vector.x;
+                        gameObject.transform.eulerAngles = eulerAngles4;
                     }
-                    num3 = (float)Mathf.Round((float)vector.x * 100);
-                    anim.SetFloat("speed", (float)0);
+                    anim.SetFloat("speed", 0);
                     if (nos_[0].active)
                     {
                         nos_[0].active = false;
@@ -436,28 +424,22 @@ public class BikeControl : MonoBehaviour
             }
             // Yaw is forced to 180 every frame so collisions can never turn the bike off the
             // road's axis.
-            num3 = (float)180;
-            Vector3 eulerAngles5 = ((Component)this).transform.eulerAngles;
-            num = num3;
-            eulerAngles5.y = num;
-            ((Component)this).transform.eulerAngles = eulerAngles5;
-            num = (float)((Component)this).gameObject.transform.position.x + (float)Time.deltaTime * (float)a.x / (float)5;
-            Vector3 position = ((Component)this).gameObject.transform.position;
-            num3 = num;
-            position.x = num3;
-            ((Component)this).gameObject.transform.position = position;
+            Vector3 eulerAngles5 = transform.eulerAngles;
+            eulerAngles5.y = 180;
+            transform.eulerAngles = eulerAngles5;
+            Vector3 position = gameObject.transform.position;
+            position.x = gameObject.transform.position.x + Time.deltaTime * a.x / 5;
+            gameObject.transform.position = position;
             // Keeps the bike inside the road edges, from x -6 to x 11.
-            num = (float)Mathf.Clamp((float)((Component)this).gameObject.transform.position.x, -6, 11);
-            Vector3 position2 = ((Component)this).gameObject.transform.position;
-            num3 = num;
-            position2.x = num3;
-            ((Component)this).gameObject.transform.position = position2;
+            Vector3 position2 = gameObject.transform.position;
+            position2.x = Mathf.Clamp(gameObject.transform.position.x, -6, 11);
+            gameObject.transform.position = position2;
             return;
         }
         // Once crashed, the back wheel locks and spin is cleared every frame.
-        wheel_back.brakeTorque = (float)4000;
-        wheel_front.motorTorque = (float)0;
-        ((Component)this).rigidbody.angularVelocity = Vector3.zero;
+        wheel_back.brakeTorque = 4000;
+        wheel_front.motorTorque = 0;
+        rigidbody.angularVelocity = Vector3.zero;
     }
 
     public virtual void OnGUI()
@@ -483,22 +465,22 @@ public class BikeControl : MonoBehaviour
         GUI.Label(boostZone, boost_amoutn.ToString("F0") + "%", boost_style);
         // Buttons drawn after this use a 1280x800 layout scaled to the screen; the two touch zones
         // above are drawn earlier in raw pixels from Awake.
-        AutoResize((int)(float)Swidth, (int)(float)Sheight);
+        AutoResize((int)Swidth, (int)Sheight);
         // RepeatButton fires on every frame it is held, so these animator values stay set for the
         // whole press.
-        if (biker_.ammo_count > 0 && GUI.RepeatButton(new Rect(Swidth - 138, Sheight - 140, (float)120, (float)120), string.Empty, shoot_btn))
+        if (biker_.ammo_count > 0 && GUI.RepeatButton(new Rect(Swidth - 138, Sheight - 140, 120, 120), string.Empty, shoot_btn))
         {
             anim_biker.SetInteger("Hit", 3);
             anim_biker.SetInteger("special", 5);
         }
-        GUI.Label(new Rect(Swidth / 2 - 184, Sheight - 100, (float)301, (float)58), biker_.ammo_count + "/" + 12, ammo_style);
-        if (GUI.RepeatButton(new Rect(Swidth - 280, Sheight - 200, (float)120, (float)120), string.Empty, punch_btn))
+        GUI.Label(new Rect(Swidth / 2 - 184, Sheight - 100, 301, 58), biker_.ammo_count + "/" + 12, ammo_style);
+        if (GUI.RepeatButton(new Rect(Swidth - 280, Sheight - 200, 120, 120), string.Empty, punch_btn))
         {
             anim.SetInteger("Hit", 1);
             anim_biker.SetInteger("Hit", 1);
             anim_biker.SetInteger("special", 5);
         }
-        if (GUI.RepeatButton(new Rect(Swidth - 145, Sheight - 310, (float)120, (float)120), string.Empty, kick_btn))
+        if (GUI.RepeatButton(new Rect(Swidth - 145, Sheight - 310, 120, 120), string.Empty, kick_btn))
         {
             anim.SetInteger("Hit", 2);
             anim_biker.SetInteger("Hit", 2);
@@ -506,26 +488,26 @@ public class BikeControl : MonoBehaviour
         }
         if (help_bool && PlayerPrefs.GetInt("Help", 0) == 0)
         {
-            GUI.DrawTexture(new Rect(Swidth - help_.width, (float)80, (float)help_.width, (float)help_.height), help_);
-            GUI.DrawTexture(new Rect((float)50, Sheight - help_1.height, (float)help_1.width, (float)help_1.height), help_1);
+            GUI.DrawTexture(new Rect(Swidth - help_.width, 80, help_.width, help_.height), help_);
+            GUI.DrawTexture(new Rect(50, Sheight - help_1.height, help_1.width, help_1.height), help_1);
         }
         // Distance shown is z divided by 200; at z 4000 the meter reads 20 km.
-        float num = (float)((Component)this).gameObject.transform.position.z / (float)200;
+        float distance = gameObject.transform.position.z / 200;
         // The meter shows the lower of actual and target speed, so overshoot while braking never
         // shows.
-        if ((float)speed_cur < (float)speed_)
+        if (speed_cur < speed_)
         {
-            GUI.Label(new Rect(Swidth / 2 + 40, Sheight - 240, (float)205, (float)42), speed_cur.ToString("F0") + " km/h \n  " + num.ToString("F0") + " km", meeter_);
+            GUI.Label(new Rect(Swidth / 2 + 40, Sheight - 240, 205, 42), speed_cur.ToString("F0") + " km/h \n  " + distance.ToString("F0") + " km", meeter_);
         }
         else
         {
-            GUI.Label(new Rect(Swidth / 2 + 40, Sheight - 240, (float)205, (float)42), speed_.ToString("F0") + " km/h \n  " + num.ToString("F0") + " km", meeter_);
+            GUI.Label(new Rect(Swidth / 2 + 40, Sheight - 240, 205, 42), speed_.ToString("F0") + " km/h \n  " + distance.ToString("F0") + " km", meeter_);
         }
         // Best distance is saved to PlayerPrefs every GUI event while it is beaten, not only at
         // run end.
-        if (num > PlayerPrefs.GetFloat("HighScore", (float)0))
+        if (distance > PlayerPrefs.GetFloat("HighScore", 0))
         {
-            PlayerPrefs.SetFloat("HighScore", num);
+            PlayerPrefs.SetFloat("HighScore", distance);
         }
     }
 
@@ -533,13 +515,13 @@ public class BikeControl : MonoBehaviour
     {
         // Scale factor per axis; a 2560x1600 screen gives 2 on both, so a 120 px button draws 240
         // px wide.
-        Vector2 vector = new Vector2((float)Screen.width / (float)UnityBuiltins.parseFloat(screenWidth), (float)(float)Screen.height / (float)UnityBuiltins.parseFloat(screenHeight));
-        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3((float)vector.x, (float)vector.y, (float)1));
+        Vector2 vector = new Vector2((float)Screen.width / screenWidth, (float)Screen.height / screenHeight);
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(vector.x, vector.y, 1));
     }
 
     public virtual void OnTriggerEnter(Collider obj)
     {
-        if (((Component)obj).gameObject.tag.Equals("Ammo"))
+        if (obj.gameObject.tag.Equals("Ammo"))
         {
             biker_.ammo_count = 12;
             if (PlayerPrefs.GetInt("Sound", 0) == 0)
@@ -548,12 +530,12 @@ public class BikeControl : MonoBehaviour
             }
         }
         // Each boost pickup adds 35, capped at 100; a pickup at 100 is ignored.
-        if (((Component)obj).gameObject.tag.Equals("Boost") && !((float)boost_amoutn >= (float)100))
+        if (obj.gameObject.tag.Equals("Boost") && !(boost_amoutn >= 100))
         {
-            boost_amoutn += (float)35;
-            if (!((float)boost_amoutn <= (float)100))
+            boost_amoutn += 35;
+            if (!(boost_amoutn <= 100))
             {
-                boost_amoutn = (float)100;
+                boost_amoutn = 100;
             }
         }
     }
@@ -566,9 +548,9 @@ public class BikeControl : MonoBehaviour
     {
         if (cash == 100)
         {
-            cash_time = (float)2;
-            int num = PlayerPrefs.GetInt("Cash", 0);
-            num += 100;
+            cash_time = 2;
+            int total = PlayerPrefs.GetInt("Cash", 0);
+            total += 100;
             showcash_anim.SendMessage("PlayAnimation", (object)0);
             // The first 100-cash hit marks help as seen so the help overlay never shows again.
             if (PlayerPrefs.GetInt("Help", 0) == 0)
@@ -577,23 +559,23 @@ public class BikeControl : MonoBehaviour
                 CancelInvoke("showhelp");
                 help_bool = false;
             }
-            PlayerPrefs.SetInt("Cash", num);
+            PlayerPrefs.SetInt("Cash", total);
         }
         if (cash == 10)
         {
-            cash_time = (float)2;
-            int num2 = PlayerPrefs.GetInt("Cash", 0);
-            num2 += 10;
+            cash_time = 2;
+            int total = PlayerPrefs.GetInt("Cash", 0);
+            total += 10;
             showcash_anim10.SendMessage("PlayAnimation", (object)0);
-            PlayerPrefs.SetInt("Cash", num2);
+            PlayerPrefs.SetInt("Cash", total);
         }
         if (cash == 15)
         {
-            cash_time = (float)2;
-            int num3 = PlayerPrefs.GetInt("Cash", 0);
-            num3 += 15;
+            cash_time = 2;
+            int total = PlayerPrefs.GetInt("Cash", 0);
+            total += 15;
             showcash_anim15.SendMessage("PlayAnimation", (object)0);
-            PlayerPrefs.SetInt("Cash", num3);
+            PlayerPrefs.SetInt("Cash", total);
         }
     }
 
@@ -623,28 +605,28 @@ public class BikeControl : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerStay(Collider ob)
     {
-        if (((Component)ob).gameObject.tag.Equals("Enemy") && !((UnityEngine.Object)((Component)ob).gameObject).name.Contains("Car"))
+        if (ob.gameObject.tag.Equals("Enemy") && !ob.gameObject.name.Contains("Car"))
         {
-            if (!((float)((Component)ob).gameObject.transform.position.x >= (float)((Component)this).gameObject.transform.position.x) && hit_left)
+            if (!(ob.gameObject.transform.position.x >= gameObject.transform.position.x) && hit_left)
             {
                 hit_left = false;
-                ((Component)ob).gameObject.SendMessage("GetHit");
+                ob.gameObject.SendMessage("GetHit");
                 this.CashHandle(100);
             }
-            else if (!((float)((Component)ob).gameObject.transform.position.x <= (float)((Component)this).gameObject.transform.position.x) && hit_right)
+            else if (!(ob.gameObject.transform.position.x <= gameObject.transform.position.x) && hit_right)
             {
                 hit_right = false;
-                ((Component)ob).gameObject.SendMessage("GetHit");
+                ob.gameObject.SendMessage("GetHit");
                 this.CashHandle(100);
             }
         }
         // Passing a car pays 100 during a stunt, 15 otherwise, at most once per 2-second cash_time
         // window.
-        if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Stunt") && !((float)cash_time > (float)0) && ((UnityEngine.Object)((Component)ob).gameObject).name.Contains("Car"))
+        if (anim.GetCurrentAnimatorStateInfo(0).IsTag("Stunt") && !(cash_time > 0) && ob.gameObject.name.Contains("Car"))
         {
             this.CashHandle(100);
         }
-        if (!anim.GetCurrentAnimatorStateInfo(0).IsTag("Stunt") && !((float)cash_time > (float)0) && ((UnityEngine.Object)((Component)ob).gameObject).name.Contains("Car"))
+        if (!anim.GetCurrentAnimatorStateInfo(0).IsTag("Stunt") && !(cash_time > 0) && ob.gameObject.name.Contains("Car"))
         {
             this.CashHandle(15);
         }
@@ -660,10 +642,10 @@ public class BikeControl : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("Sound", 0) == 0 && !game_over)
             {
-                ((Component)this).audio.loop = false;
-                ((Component)this).audio.volume = (float)1;
-                ((Component)this).audio.clip = crash_clip;
-                ((Component)this).audio.Play();
+                audio.loop = false;
+                audio.volume = 1;
+                audio.clip = crash_clip;
+                audio.Play();
             }
             game_over = true;
             cur_body_hide.active = false;
@@ -671,16 +653,16 @@ public class BikeControl : MonoBehaviour
             maincam.target = rg_doll_rigid.transform;
             // The ragdoll's velocity is copied from the bike before the bike is stopped; swapping
             // these would launch it from rest.
-            rg_doll_rigid.rigidbody.velocity = ((Component)this).gameObject.rigidbody.velocity;
-            ((Component)this).gameObject.rigidbody.velocity = Vector3.zero;
-            ((Component)this).gameObject.rigidbody.angularVelocity = Vector3.zero;
-            rg_doll_rigid.rigidbody.AddForce(new Vector3((float)0, (float)0, (float)80) * (float)speed_cur);
-            ((Component)this).gameObject.rigidbody.AddForce(new Vector3((float)0, (float)0, (float)80) * (float)speed_cur);
+            rg_doll_rigid.rigidbody.velocity = gameObject.rigidbody.velocity;
+            gameObject.rigidbody.velocity = Vector3.zero;
+            gameObject.rigidbody.angularVelocity = Vector3.zero;
+            rg_doll_rigid.rigidbody.AddForce(new Vector3(0, 0, 80) * speed_cur);
+            gameObject.rigidbody.AddForce(new Vector3(0, 0, 80) * speed_cur);
             // Slow motion lasts until SetGameOver restores normal time.
-            Time.timeScale = (float)0.4;
+            Time.timeScale = 0.4f;
             StartCoroutine(SetGameOver());
             anim.SetBool("crash", true);
-            ((Component)this).gameObject.SendMessage("Score");
+            gameObject.SendMessage("Score");
         }
     }
 
@@ -692,24 +674,24 @@ public class BikeControl : MonoBehaviour
             {
                 if (PlayerPrefs.GetInt("Sound", 0) == 0 && !game_over)
                 {
-                    ((Component)this).audio.loop = false;
-                    ((Component)this).audio.volume = (float)1;
-                    ((Component)this).audio.clip = crash_clip;
-                    ((Component)this).audio.Play();
+                    audio.loop = false;
+                    audio.volume = 1;
+                    audio.clip = crash_clip;
+                    audio.Play();
                 }
                 game_over = true;
                 cur_body_hide.active = false;
                 rg_doll.active = true;
                 maincam.target = rg_doll_rigid.transform;
-                rg_doll_rigid.rigidbody.velocity = ((Component)this).gameObject.rigidbody.velocity;
-                ((Component)this).gameObject.rigidbody.velocity = Vector3.zero;
-                ((Component)this).gameObject.rigidbody.angularVelocity = Vector3.zero;
-                rg_doll_rigid.rigidbody.AddForce(new Vector3((float)0, (float)0, (float)80) * (float)speed_cur);
-                ((Component)this).gameObject.rigidbody.AddForce(new Vector3((float)0, (float)0, (float)80) * (float)speed_cur);
-                Time.timeScale = (float)0.4;
+                rg_doll_rigid.rigidbody.velocity = gameObject.rigidbody.velocity;
+                gameObject.rigidbody.velocity = Vector3.zero;
+                gameObject.rigidbody.angularVelocity = Vector3.zero;
+                rg_doll_rigid.rigidbody.AddForce(new Vector3(0, 0, 80) * speed_cur);
+                gameObject.rigidbody.AddForce(new Vector3(0, 0, 80) * speed_cur);
+                Time.timeScale = 0.4f;
                 StartCoroutine(SetGameOver());
                 anim.SetBool("crash", true);
-                ((Component)this).gameObject.SendMessage("Score");
+                gameObject.SendMessage("Score");
             }
         }
     }
@@ -720,13 +702,13 @@ public class BikeControl : MonoBehaviour
     /// </summary>
     public virtual IEnumerator SetGameOver()
     {
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
         if (PlayerPrefs.GetInt("Sound", 0) == 0 && !game_control.gameOver)
         {
             ohNo.Play();
         }
-        yield return new WaitForSeconds((float)3);
-        Time.timeScale = (float)1;
+        yield return new WaitForSeconds(3);
+        Time.timeScale = 1;
         AdsManager.SharedObject().ShowInterstitialAd();
         game_control.gameOver = true;
     }
@@ -748,23 +730,22 @@ public class BikeControl : MonoBehaviour
     /// Tracks one finger on the boost zone; y is flipped because touch origin is bottom-left and
     /// GUI origin is top-left.
     /// </summary>
-    public virtual void FireButoon()
+    public virtual void FireButton()
     {
-        int num = Input.touchCount;
-        for (int i = 0; i < num; i++)
+        int count = Input.touchCount;
+        for (int i = 0; i < count; i++)
         {
             Touch touch = Input.GetTouch(i);
-            bool flag = false;
-            Vector2 position = default(Vector2);
-            position = touch.position;
-            position.y = (float)Screen.height - position.y;
+            bool inZone = false;
+            Vector2 position = touch.position;
+            position.y = Screen.height - position.y;
             if (touchZone.Contains(position))
             {
-                flag = true;
+                inZone = true;
             }
             // A finger is only latched while lastFingerId is -1; it releases on Ended or Canceled,
             // so a lifted finger always frees the button.
-            if (flag && (lastFingerId == -1 || lastFingerId != (int)touch.fingerId))
+            if (inZone && (lastFingerId == -1 || lastFingerId != touch.fingerId))
             {
                 lastFingerId = touch.fingerId;
                 if (tapTimeWindow > 0)
@@ -774,7 +755,7 @@ public class BikeControl : MonoBehaviour
                 else
                 {
                     tapCount = 1;
-                    tapTimeWindow = (float)tapTimeDelta;
+                    tapTimeWindow = tapTimeDelta;
                 }
                 if (touch.phase == TouchPhase.Began)
                 {
@@ -785,7 +766,7 @@ public class BikeControl : MonoBehaviour
             {
                 Fire_Btn_down = false;
             }
-            if (lastFingerId == (int)touch.fingerId)
+            if (lastFingerId == touch.fingerId)
             {
                 if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
@@ -810,26 +791,25 @@ public class BikeControl : MonoBehaviour
         ratio.y = Screen.height / Sheight;
         // Both zones are sized by the width ratio alone so they stay square; the stunt zone sits
         // one button-height above the boost zone.
-        StunttouchZone = new Rect((float)10, (float)Screen.height - 136 * ratio.x - 136 * ratio.x - 20, 120 * ratio.x, 120 * ratio.x);
-        touchZone = new Rect((float)10, (float)Screen.height - 136 * ratio.x - 10, 120 * ratio.x, 120 * ratio.x);
-        boostZone = new Rect(110 * ratio.x + 22, (float)Screen.height - 90 * ratio.x - 10, 170 * ratio.x, 36 * ratio.x);
+        StunttouchZone = new Rect(10, Screen.height - 136 * ratio.x - 136 * ratio.x - 20, 120 * ratio.x, 120 * ratio.x);
+        touchZone = new Rect(10, Screen.height - 136 * ratio.x - 10, 120 * ratio.x, 120 * ratio.x);
+        boostZone = new Rect(110 * ratio.x + 22, Screen.height - 90 * ratio.x - 10, 170 * ratio.x, 36 * ratio.x);
     }
 
-    public virtual void StuntButoon()
+    public virtual void StuntButton()
     {
-        int num = Input.touchCount;
-        for (int i = 0; i < num; i++)
+        int count = Input.touchCount;
+        for (int i = 0; i < count; i++)
         {
             Touch touch = Input.GetTouch(i);
-            bool flag = false;
-            Vector2 position = default(Vector2);
-            position = touch.position;
-            position.y = (float)Screen.height - position.y;
+            bool inZone = false;
+            Vector2 position = touch.position;
+            position.y = Screen.height - position.y;
             if (StunttouchZone.Contains(position))
             {
-                flag = true;
+                inZone = true;
             }
-            if (flag && (StuntlastFingerId == -1 || StuntlastFingerId != (int)touch.fingerId))
+            if (inZone && (StuntlastFingerId == -1 || StuntlastFingerId != touch.fingerId))
             {
                 StuntlastFingerId = touch.fingerId;
                 if (StunttapTimeWindow > 0)
@@ -839,7 +819,7 @@ public class BikeControl : MonoBehaviour
                 else
                 {
                     StunttapCount = 1;
-                    StunttapTimeWindow = (float)StunttapTimeDelta;
+                    StunttapTimeWindow = StunttapTimeDelta;
                 }
                 if (touch.phase == TouchPhase.Began)
                 {
@@ -850,7 +830,7 @@ public class BikeControl : MonoBehaviour
             {
                 Stunt_Btn_down = false;
             }
-            if (StuntlastFingerId == (int)touch.fingerId)
+            if (StuntlastFingerId == touch.fingerId)
             {
                 if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
@@ -868,15 +848,15 @@ public class BikeControl : MonoBehaviour
 
     public BikeControl()
     {
-        this.max_speed = (float)220;
-        this.norm_speed = (float)140;
-        this.brake_torq = (float)500;
-        this.tilt_max = (float)30;
-        this.m_torq = (float)1050;
-        this.special_action = (int)1;
+        this.max_speed = 220;
+        this.norm_speed = 140;
+        this.brake_torq = 500;
+        this.tilt_max = 30;
+        this.m_torq = 1050;
+        this.special_action = 1;
         this.lastFingerId = -1;
-        this.tapTimeDelta = (float)0.3;
+        this.tapTimeDelta = 0.3f;
         this.StuntlastFingerId = -1;
-        this.StunttapTimeDelta = (float)0.3;
+        this.StunttapTimeDelta = 0.3f;
     }
 }
