@@ -28,37 +28,25 @@ public class BgScript_BikeSelect1 : MonoBehaviour
 
     public virtual void Update()
     {
-        float num;
-        Vector3 vector;
-        float num2;
-        Vector3 vector2;
-        int num3;
-        Vector3 vector3;
         // Only pieces 0 and 1 are moved here, so a road_ array longer than two has its extra
         // pieces repositioned but never scrolled.
-        if (!((double)(float)road_[this.i].transform.position.x <= 0.02))
+        if (!(road_[this.i].transform.position.x <= 0.02))
         {
-            num = (float)road_[0].transform.position.x - Time.deltaTime * this.speed;
-            vector = road_[0].transform.position;
-            num2 = num;
-            vector.x = num2;
+            Vector3 vector = road_[0].transform.position;
+            vector.x = road_[0].transform.position.x - Time.deltaTime * this.speed;
             road_[0].transform.position = vector;
-            num = (float)road_[1].transform.position.x - Time.deltaTime * this.speed;
             vector = road_[1].transform.position;
-            num2 = num;
-            vector.x = num2;
+            vector.x = road_[1].transform.position.x - Time.deltaTime * this.speed;
             road_[1].transform.position = vector;
         }
         else
         {
-            if (this.i >= ((Array)road_).Length - 1)
+            if (this.i >= road_.Length - 1)
             this.i = 0;
             else
             this.i++;
-            num3 = 124;
-            vector3 = road_[this.i].transform.position;
-            num2 = num3;
-            vector3.x = num2;
+            Vector3 vector3 = road_[this.i].transform.position;
+            vector3.x = 124;
             road_[this.i].transform.position = vector3;
         }
     }

@@ -17,10 +17,8 @@ public class BikeControlMain : MonoBehaviour
 
     public virtual void Update()
     {
-        float num = (float)((Component)this).gameObject.transform.position.z + (float)Time.deltaTime * (float)30;
-        Vector3 position = ((Component)this).gameObject.transform.position;
-        float num2 = num;
-        position.z = num2;
-        ((Component)this).gameObject.transform.position = position;
+        Vector3 position = gameObject.transform.position;
+        position.z = gameObject.transform.position.z + Time.deltaTime * 30;
+        gameObject.transform.position = position;
     }
 }

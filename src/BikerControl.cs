@@ -78,8 +78,7 @@ public class BikerControl : MonoBehaviour
     /// </summary>
     public virtual GameObject GetTarget()
     {
-        GameObject[] possibleTargets = null;
-        possibleTargets = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] possibleTargets = GameObject.FindGameObjectsWithTag("Enemy");
 
         GameObject target = null;
 
@@ -108,17 +107,14 @@ public class BikerControl : MonoBehaviour
         // the rider stays on the bike.
         if (animator.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Blend Tree"))
         {
-            var cam_fpp = 0;
             Vector3 pos_x = gameObject.transform.localPosition;
-            pos_x.x = cam_fpp;
+            pos_x.x = 0;
             gameObject.transform.localPosition = pos_x;
-            var cam_input_js = 0;
             Vector3 pos_y = gameObject.transform.localPosition;
-            pos_y.y = cam_input_js;
+            pos_y.y = 0;
             gameObject.transform.localPosition = pos_y;
-            var cam_rot_speed = 0;
             Vector3 pos_z = gameObject.transform.localPosition;
-            pos_z.z = cam_rot_speed;
+            pos_z.z = 0;
             gameObject.transform.localPosition = pos_z;
 
         }
@@ -157,15 +153,15 @@ public class BikerControl : MonoBehaviour
             // the bullet_point's rotation.
             if (target_obj != null)
             {
-                GameObject c21 = (GameObject)Instantiate(bullet, bullet_point.transform.position, bullet_point.transform.rotation);
+                GameObject shot = (GameObject)Instantiate(bullet, bullet_point.transform.position, bullet_point.transform.rotation);
                 // Unparented so the bullet no longer follows the rider.
-                c21.transform.parent = null;
-                c21.SendMessage("SelectTarget", target_obj.transform);
+                shot.transform.parent = null;
+                shot.SendMessage("SelectTarget", target_obj.transform);
             }
             else
             {
-                GameObject c21 = (GameObject)Instantiate(bullet, bullet_point.transform.position, bullet_point.transform.rotation);
-                c21.transform.parent = null;
+                GameObject shot = (GameObject)Instantiate(bullet, bullet_point.transform.position, bullet_point.transform.rotation);
+                shot.transform.parent = null;
             }
         }
     }

@@ -61,18 +61,18 @@ public class EnemyBikerAI : MonoBehaviour
 				} else if (!game_control.gameOver && player_ != null && game_over == false) {
 						// Rigidbody speed in m/s times 3.6 gives km/h, the same unit as
 						// norm_speed.
-						float dis = gameObject.rigidbody.velocity.magnitude * 3.6f;
-						speed_cur = dis;
+						float speed_kmh = gameObject.rigidbody.velocity.magnitude * 3.6f;
+						speed_cur = speed_kmh;
 						speedControl ();
             // Front wheel takes negative torque to drive forward; above norm_speed the motor is
             // cut and light brakes slow it.
-            if (dis < norm_speed)
+            if (speed_kmh < norm_speed)
             {
 									wheel_back.brakeTorque = 0;
 									wheel_front.brakeTorque = 0;
 									wheel_front.motorTorque = -1 * m_torq;
             }
-            else if (dis >= norm_speed)
+            else if (speed_kmh >= norm_speed)
             {
 	
 									wheel_back.brakeTorque = 300;
@@ -116,8 +116,8 @@ public class EnemyBikerAI : MonoBehaviour
 				} else if (gameObject.transform.position.z < player_.transform.position.z - 2) {
 						norm_speed = player_control.norm_speed + (player_.transform.position.z - gameObject.transform.position.z); 
 				} else if (gameObject.transform.position.z > player_.transform.position.z + 2) {
-						float theta = gameObject.transform.position.z - player_.transform.position.z;
-						norm_speed = player_control.norm_speed - Mathf.Clamp (theta, 0, player_control.norm_speed);
+						float gap = gameObject.transform.position.z - player_.transform.position.z;
+						norm_speed = player_control.norm_speed - Mathf.Clamp (gap, 0, player_control.norm_speed);
 						norm_speed = Mathf.Clamp (norm_speed, 40, player_control.norm_speed);
 				}
 		}
@@ -128,25 +128,25 @@ public class EnemyBikerAI : MonoBehaviour
 		/// </summary>
 		public void AI ()
 		{
-				RaycastHit hit01 = new RaycastHit ();
-				RaycastHit hit02 = new RaycastHit ();
-				RaycastHit hit03 = new RaycastHit ();
-				Physics.Raycast (new Vector3 (transform.position.x - 1, transform.position.y + 1, transform.position.z), Vector3.left, out hit02, 100);
-				Physics.Raycast (new Vector3 (transform.position.x + 1, transform.position.y + 1, transform.position.z), Vector3.right, out hit01, 100);
-				Physics.Raycast (new Vector3 (transform.position.x, transform.position.y + 1, transform.position.z + 2), Vector3.forward, out hit03, 150);
+				RaycastHit rightHit = new RaycastHit ();
+				RaycastHit leftHit = new RaycastHit ();
+				RaycastHit forwardHit = new RaycastHit ();
+				Physics.Raycast (new Vector3 (transform.position.x - 1, transform.position.y + 1, transform.position.z), Vector3.left, out leftHit, 100);
+				Physics.Raycast (new Vector3 (transform.position.x + 1, transform.position.y + 1, transform.position.z), Vector3.right, out rightHit, 100);
+				Physics.Raycast (new Vector3 (transform.position.x, transform.position.y + 1, transform.position.z + 2), Vector3.forward, out forwardHit, 150);
 				bool right = false;
 				bool left = false;
 				// A missed ray leaves distance 0, so 0 is read as nothing ahead.
-				if (hit03.distance < 35 && hit03.distance != 0) {
+				if (forwardHit.distance < 35 && forwardHit.distance != 0) {
 						Ai_ = true;
 						// Ai_ stays on for 3 seconds after an obstacle, so the bike will not
 						// attack while dodging.
 						ai_timer = 3;
 						ai_timer2 = 2;
-						if (hit01.distance > 1.5f) {
+						if (rightHit.distance > 1.5f) {
 								right = true;
 						}
-						if (hit02.distance > 1.5f) {
+						if (leftHit.distance > 1.5f) {
 								left = true;
 						}
 						// With both sides open, pri_right picks one so the bike does not flip each

@@ -24,7 +24,7 @@ public class EnemySpawn : MonoBehaviour
 		void Start ()
 		{
 				// Traffic spawns every time seconds from 4 s on, until game over.
-				InvokeRepeating ("sapwn_obj", 4, time);
+				InvokeRepeating ("spawn_obj", 4, time);
 				StartCoroutine (playerselect ());
 		}
 
@@ -76,12 +76,12 @@ public class EnemySpawn : MonoBehaviour
                 gameObject.transform.position = new Vector3(gameObject.transform.position.x,gameObject.transform.position.y, player.transform.position.z + distance);
 						}
 				} else {
-						CancelInvoke ("sapwn_obj");
+						CancelInvoke ("spawn_obj");
 				}
 		}
 	
 	
-		public void sapwn_obj ()
+		public void spawn_obj ()
 		{
 				// Cycles through prefabs in order; the first spawn uses index 1.
 				if (index < cars.Length - 1) {
@@ -112,9 +112,9 @@ public class EnemySpawn : MonoBehaviour
         public IEnumerator InsEnemy()
         {
             yield return new WaitForSeconds(1);
-            GameObject[] count = GameObject.FindGameObjectsWithTag("EnemyBike");
+            GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemyBike");
                 // At most 4 rival bikes exist at once.
-                if (count.Length < 4)
+                if (enemies.Length < 4)
                 {
 				if (index2 < enemyBikes.Length - 1) {
 					index2++;

@@ -78,7 +78,7 @@ public class GameControl : MonoBehaviour
 	
 		public void PausePopUp ()
 		{			
-				GUI.DrawTexture ( new Rect (0,0,1280,800), pauseMainBg);
+				GUI.DrawTexture ( new Rect (0,0,Swidth,Sheight), pauseMainBg);
 				GUI.DrawTexture (new Rect (0, Sheight / 2 - pause_bg.height / 2, pause_bg.width, pause_bg.height), pause_bg);
             if (GUI.Button (new Rect (144,Sheight/2+80, 267, 67), "", menu_btn)) {
 						AdsManager.SharedObject ().HideBanner ();
@@ -101,11 +101,11 @@ public class GameControl : MonoBehaviour
 	
 		public void GameOver_popup ()
 		{
-				GUI.DrawTexture ( new Rect (0,0,1280,800), pauseMainBg);
+				GUI.DrawTexture ( new Rect (0,0,Swidth,Sheight), pauseMainBg);
 				GUI.DrawTexture (new Rect (0, Sheight / 2 - gameover_bg.height / 2,gameover_bg.width, gameover_bg.height), gameover_bg);
 				// Z divided by 200 is shown as km, e.g. z 5000 shows 25 km.
-				float disce = (bikes_ [(PlayerPrefs.GetInt ("Bike_Num", 0))].transform.position.z) / 200;
-				GUI.Label (new Rect (Swidth / 2, Sheight / 2 + 25, 300, 100), "" + (disce.ToString ("F0")) + " km", textStyle);
+				float distance = (bikes_ [(PlayerPrefs.GetInt ("Bike_Num", 0))].transform.position.z) / 200;
+				GUI.Label (new Rect (Swidth / 2, Sheight / 2 + 25, 300, 100), "" + (distance.ToString ("F0")) + " km", textStyle);
                 GUI.Label(new Rect(Swidth / 2, Sheight / 2 - 38, 300, 100), "" + (PlayerPrefs.GetFloat("HighScore",0).ToString("F0")) + " km", textStyle);
                 if (GUI.Button(new Rect(Swidth / 2 - 267 - 60, Sheight / 2 + 110, 267, 67), "", menu_btn))
                 {

@@ -14,11 +14,10 @@ public class KeepInCenter : MonoBehaviour {
 	// LateUpdate is called once per frame
 	public void LateUpdate()
 	{
-		float count = 0f;
 		// Only local x is forced to 0, every frame after Update, so anything else moving x is
 		// overridden while y and z are kept.
 		Vector3 localPosition = gameObject.transform.localPosition;
-		localPosition.x = count;
+		localPosition.x = 0f;
 		gameObject.transform.localPosition = localPosition;
 	}
 public void Main(){}

@@ -20,7 +20,7 @@ public class MainMenuSpawn : MonoBehaviour
 	public virtual void Start()
 	{
 		// InvokeRepeating reads time once here, so changing it later does not change the interval.
-		InvokeRepeating("sapwn_obj", 1f, time);
+		InvokeRepeating("spawn_obj", 1f, time);
 	}
 
 	public virtual void Update()
@@ -31,7 +31,7 @@ public class MainMenuSpawn : MonoBehaviour
 	/// Spawns the cars in order, wrapping to index 0 after the last; index starts at 0 so the first
 	/// spawn is cars[1].
 	/// </summary>
-	public virtual void sapwn_obj()
+	public virtual void spawn_obj()
 	{
 		if (index < cars.Length - 1)
 		{
